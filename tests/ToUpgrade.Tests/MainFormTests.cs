@@ -1,0 +1,18 @@
+using To251;
+using Xunit;
+
+namespace ToUpgrade.Tests
+{
+    public class MainFormTests
+    {
+        [Fact]
+        public void MainFormOpensWithItsIcon()
+        {
+            using (MainForm form = new MainForm())
+            {
+                Assert.Equal("升级会生活家庭记账本到2.6", form.Text);
+                Assert.Equal(16, form.Icon.Width);
+            }
+        }
+    }
+}
