@@ -1,6 +1,8 @@
 using To251;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace ToUpgrade.Tests
 {
     public class MainFormTests
