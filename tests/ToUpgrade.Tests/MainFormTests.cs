@@ -1,6 +1,7 @@
 using To251;
 using Xunit;
 
+// Mono's Windows Forms crashes the test host when forms are made on two threads at once.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace ToUpgrade.Tests
