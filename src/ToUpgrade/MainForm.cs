@@ -19,8 +19,7 @@ namespace To251
 
         private void btnUpdate_Click(object sender, EventArgs e)
         {
-            DialogResult c = System.Windows.Forms.MessageBox.Show("您确定要升级吗?", "升级提示", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question);
-            if (c == DialogResult.Yes)
+            if (System.Windows.Forms.MessageBox.Show("您确定要升级吗?", "升级提示", System.Windows.Forms.MessageBoxButtons.YesNo, System.Windows.Forms.MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 try
                 {
@@ -191,8 +190,7 @@ namespace To251
 
         private void InsertData(string ziduan, string content)
         {
-            string sqlNoteUser = " update config_info set " + ziduan + " = '" + (content ?? "").Replace("'", "''") + "'";
-            ExecuteSQLScalar(sqlNoteUser);
+            ExecuteSQLScalar(" update config_info set " + ziduan + " = '" + (content ?? "").Replace("'", "''") + "'");
         }
 
         /// <summary>
@@ -200,8 +198,7 @@ namespace To251
         /// </summary>
         public static OleDbConnection GetConn()
         {
-            OleDbConnection conn = new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Application.StartupPath + "\\dt.dll;Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER;");
-            return conn;
+            return new OleDbConnection("Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Application.StartupPath + "\\dt.dll;Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER;");
         }
 
         /// <summary>
@@ -217,7 +214,7 @@ namespace To251
             cmd.Transaction = trans;
             try
             {
-                int rows = Convert.ToInt32(cmd.ExecuteNonQuery());
+                int rows = cmd.ExecuteNonQuery();
                 trans.Commit();
                 return rows;
             }
